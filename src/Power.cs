@@ -22,8 +22,8 @@ public class Power : DynamicObject {
 		// This pulse loops forever on sign, so PowerDestroy cancels it before the pickup goes
 		// away.
 		LeanTween.alpha(sign.gameObject,0.5f,1f).setLoopPingPong(-1).setEase(LeanTweenType.easeInOutSine);
-		// The pickup is removed at spawn once pierce and scatter are both unlocked.
-		if(God.gm.GetComponentInChildren<GameScene>().powerUpStore.isPierceUnlocked && God.gm.GetComponentInChildren<GameScene>().powerUpStore.isScatterUnlocked){
+		// The pickup is removed at spawn once pierce, scatter, ammo and freeze are all unlocked.
+		if(God.gm.GetComponentInChildren<GameScene>().powerUpStore.isPierceUnlocked && God.gm.GetComponentInChildren<GameScene>().powerUpStore.isScatterUnlocked && God.gm.GetComponentInChildren<GameScene>().powerUpStore.isAmmoUnlocked && God.gm.GetComponentInChildren<GameScene>().powerUpStore.isFreezeUnlocked){
 			PowerDestroy();
 		}
 		//Tween End

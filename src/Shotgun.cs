@@ -80,6 +80,7 @@ public class Shotgun : Weapon
             {
                 God.p1.bulletCount -= 2;
             }
+            God.gm.GetComponentInChildren<GameScene>().UpdateBullet();
         }
 
         isReadyForShot = false;
