@@ -295,7 +295,7 @@ namespace UnityEngine
 
         /// <summary>Where saved data lives; the setter is the stand-in's own, for tests.</summary>
         public static string persistentDataPath { get; set; } =
-            System.IO.Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData), "survival-shooter");
+            System.IO.Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData, Environment.SpecialFolderOption.DoNotVerify), "survival-shooter");
     }
 
     public static class QualitySettings
