@@ -210,15 +210,18 @@ public class GameScene : BaseScene
 
 	public void RecoverEffect()
 	{
-		LeanTween.cancel(flashImage.gameObject);
-		flashImage.color = new Color(0f, 1f, 0f, 0.5f);
-		LeanTween.alpha(flashImage.GetComponent<RectTransform>(), 0f, FLASH_TIME);
+		Flash(new Color(0f, 1f, 0f, 0.5f));
 	}
 
 	public void DamageEffect()
 	{
+		Flash(new Color(1f, 0f, 0f, 0.5f));
+	}
+
+	void Flash(Color color)
+	{
 		LeanTween.cancel(flashImage.gameObject);
-		flashImage.color = new Color(1f, 0f, 0f, 0.5f);
+		flashImage.color = color;
 		LeanTween.alpha(flashImage.GetComponent<RectTransform>(), 0f, FLASH_TIME);
 	}
 
