@@ -62,6 +62,19 @@ public class Rules
     }
 
     [Fact]
+    public void Flamethrower_with_no_bullets_only_clicks()
+    {
+        Play.Arena();
+        Play.UnlockAll();
+        Play.Run("weapons", "equip flamethrower");
+        God.p1.bulletCount = 0;
+        Play.Taken();
+        Play.Run("fire");
+        Assert.Contains("♪ sfxPullTrigger", Play.Taken());
+        Assert.Empty(Play.Game.dynamicBag.GetComponentsInChildren<Flame>());
+    }
+
+    [Fact]
     public void Monitor_shows_life_thresholds()
     {
         Play.Start();
