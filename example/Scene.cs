@@ -103,6 +103,7 @@ public static class Scene
         a2.firePoint = At(Obj(a2.gameObject, "firePoint"), 0, -0.3f);
         Alien3 a3 = Alien<Alien3>("alien3", 1, 6, 1.5f, 3f, 2, 1f);
         a3.body = Obj(a3.gameObject, "body", sr);
+        a3.GetComponent<Collider2D>().radius = 0.2f; // touches the player within the 0.45 its burst reaches
         Alien4 a4 = Alien<Alien4>("alien4", 4, 20, 1f, 3f, 3, 0.5f);
         a4.shell = Obj(a4.gameObject, "shell", sr);
         a4.shell1 = At(Obj(a4.shell, "shell1", sr), 0, 0.1f);

@@ -166,6 +166,22 @@ public class Rules
         Assert.Equal(3, a.life);
     }
 
+    [Fact]
+    public void Burster_hurts_only_a_player_still_within_reach_when_it_bursts()
+    {
+        foreach (var (stepBack, life) in new[] { (false, 4), (true, 5) })
+        {
+            Play.Arena();
+            Alien3 a = Play.Spawn<Alien3>(God.pp.alien3, 0, 2.2f);
+            for (int i = 0; i < 500 && Vector2.Distance(a.transform.position, God.p1.transform.position) >= 0.45f; i++)
+                SceneManager.Step();
+            if (stepBack) Play.Run("turn 180", "walk");
+            SceneManager.Advance(1.5f);
+            Assert.False(a.gameObject.activeInHierarchy);
+            Assert.Equal(life, God.p1.life);
+        }
+    }
+
     static string[] Unlocked(WeaponStore s) =>
         new[] { (s.isShotgunUnlocked, God.WEP_SHOTGUN), (s.isFlameThrowerUnlocked, God.WEP_FLAMETHROWER),
             (s.isMachineGunUnlocked, God.WEP_MACHINEGUN) }.Where(u => u.Item1).Select(u => u.Item2).ToArray();
