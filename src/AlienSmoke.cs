@@ -23,9 +23,7 @@ public class AlienSmoke : DynamicObject {
 		LeanTween.value(gameObject, OGUtil.HexToColor("B1FF00FF"), OGUtil.HexToColor("3DFF00FF"), colorChangeTime).setDelay(colorChangeTime).setOnUpdate((Color val) => {
 			sp.color = val;
 		});
-		// Starts from the first green rather than the end of the previous step, so the colour
-		// jumps back when this tween begins.
-		LeanTween.value(gameObject, OGUtil.HexToColor("B1FF00FF"), OGUtil.HexToColor("3DFF0000"), time-2f*colorChangeTime).setDelay(2f*colorChangeTime).setOnUpdate((Color val) => {
+		LeanTween.value(gameObject, OGUtil.HexToColor("3DFF00FF"), OGUtil.HexToColor("3DFF0000"), time-2f*colorChangeTime).setDelay(2f*colorChangeTime).setOnUpdate((Color val) => {
 			sp.color = val;
 		}).setOnComplete(DestroySelf);
 		Vector3 goalPos = new Vector3(transform.position.x, transform.position.y, transform.position.z);

@@ -22,6 +22,8 @@ public class Dust : DynamicObject {
 		}
 	}
 	void DustDestroy() {
+		// Destroy waits for the end of the frame; disabled, FixedUpdate asks for no second replacement.
+		enabled = false;
 		God.gm.GetComponentInChildren<GameScene>().GenerateDust();
 		DestroySelf();
 	}
