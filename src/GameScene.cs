@@ -39,7 +39,7 @@ public class GameScene : BaseScene
 
 	public Sprite knifeIcon;
 	public Sprite pistolIcon;
-	public Sprite shotgubIcon;
+	public Sprite shotgunIcon;
 	public Sprite flameThrowerIcon;
 	public Sprite machineGunIcon;
 

@@ -80,7 +80,7 @@ public class Player : MonoBehaviour {
 		} else if (name == God.WEP_SHOTGUN) {
 			weapon = weapons.GetComponentInChildren<Shotgun> (true);
 			weapon.gameObject.SetActive (true);
-			God.gm.GetComponentInChildren<GameScene> ().gunImage.sprite = God.gm.GetComponentInChildren<GameScene> ().shotgubIcon;
+			God.gm.GetComponentInChildren<GameScene> ().gunImage.sprite = God.gm.GetComponentInChildren<GameScene> ().shotgunIcon;
 		} else if (name == God.WEP_FLAMETHROWER) {
 			weapon = weapons.GetComponentInChildren<FlameThrower> (true);
 			weapon.gameObject.SetActive (true);

@@ -166,7 +166,7 @@ public class Jobs
         Assert.Equal(0f, Time.timeScale);
         Assert.Contains("info Shotgun Unlocked |", Play.Run("wait 5"));
         Assert.StartsWith("game | ", Play.Run("equip shotgun"));
-        Assert.Contains("weapon shotgubIcon |", Commands.Status());
+        Assert.Contains("weapon shotgunIcon |", Commands.Status());
         Assert.IsType<Shotgun>(God.p1.weapon);
         Play.Run("weapons", "close", "wait 3");
         Assert.Equal(1f, Time.timeScale);
