@@ -91,7 +91,7 @@ public static class Scene
             GameObject go = P(field, sr);
             Circle(go, 0.25f);
             T a = go.AddComponent<T>();
-            (a.life, a.burnShell, a.spd, a.alertRange, a.score, a.dropDiffculty) = (life, burnShell, spd, alertRange, score, drop);
+            (a.life, a.burnShell, a.spd, a.alertRange, a.score, a.dropDifficulty) = (life, burnShell, spd, alertRange, score, drop);
             a.contactArea = Obj(go, "contactArea", sr);
             a.contactArea.SetActive(false);
             return a;

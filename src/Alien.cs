@@ -13,7 +13,7 @@ public class Alien : DynamicObject
     public float spd = 1.0f;
     public float alertRange = 3.0f;
     public int score = 1;
-    public float dropDiffculty = 1.0f;
+    public float dropDifficulty = 1.0f;
 
     /// <summary>
     /// Shared with subclasses, which set it when the player first comes within alertRange.
@@ -195,36 +195,36 @@ public class Alien : DynamicObject
 
         // Keeps the divisor positive; a non-positive difficulty would otherwise make every drop
         // certain or divide by zero.
-        if (dropDiffculty <= 0)
+        if (dropDifficulty <= 0)
         {
-            dropDiffculty = 0.01f;
+            dropDifficulty = 0.01f;
         }
 
-        // Each drop has roughly a 1-in-(factor x dropDiffculty) chance: with 1.0, power 1/100, aid
+        // Each drop has roughly a 1-in-(factor x dropDifficulty) chance: with 1.0, power 1/100, aid
         // kit 1/20, ammo 1/5, gears 1/50.
-        int diffculty = (int)(100f * dropDiffculty);
-        if (Random.Range(0, 1000000) % (diffculty < 1 ? 1 : diffculty) == 0)
+        int difficulty = (int)(100f * dropDifficulty);
+        if (Random.Range(0, 1000000) % (difficulty < 1 ? 1 : difficulty) == 0)
         {
             Power power = Instantiate(God.pp.power).GetComponent<Power>();
             power.transform.position = transform.position;
         }
 
-        diffculty = (int)(20f * dropDiffculty);
-        if (Random.Range(0, 1000000) % (diffculty < 1 ? 1 : diffculty) == 0)
+        difficulty = (int)(20f * dropDifficulty);
+        if (Random.Range(0, 1000000) % (difficulty < 1 ? 1 : difficulty) == 0)
         {
             FirstAidKit firstAidKit = Instantiate(God.pp.firstAidKit).GetComponent<FirstAidKit>();
             firstAidKit.transform.position = transform.position;
         }
 
-        diffculty = (int)(5f * dropDiffculty);
-        if (Random.Range(0, 1000000) % (diffculty < 1 ? 1 : diffculty) == 0)
+        difficulty = (int)(5f * dropDifficulty);
+        if (Random.Range(0, 1000000) % (difficulty < 1 ? 1 : difficulty) == 0)
         {
             Ammo ammo = Instantiate(God.pp.ammo).GetComponent<Ammo>();
             ammo.transform.position = transform.position;
         }
 
-        diffculty = (int)(50f * dropDiffculty);
-        if (Random.Range(0, 1000000) % (diffculty < 1 ? 1 : diffculty) == 0)
+        difficulty = (int)(50f * dropDifficulty);
+        if (Random.Range(0, 1000000) % (difficulty < 1 ? 1 : difficulty) == 0)
         {
             Gears gears = Instantiate(God.pp.gears).GetComponent<Gears>();
             gears.transform.position = transform.position;

@@ -101,13 +101,13 @@ public class Rules
     }
 
     [Fact]
-    public void Drops_roll_against_dropDiffculty()
+    public void Drops_roll_against_dropDifficulty()
     {
         foreach (var (difficulty, drops) in new[] { (0.01f, 1), (10000f, 0) })
         {
             Play.Arena();
             Alien a = Play.Spawn<Alien1>(God.pp.alien1, 4, 4);
-            a.dropDiffculty = difficulty;
+            a.dropDifficulty = difficulty;
             a.BeenShot();
             a.BeenShot();
             SceneManager.Step();
