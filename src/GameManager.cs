@@ -237,11 +237,11 @@ public class GameManager : MonoBehaviour
 			God.unityAdZoneId = null;
 		
 		ShowOptions options = new ShowOptions();
-		options.resultCallback = OnRewardedAdCompeted;
+		options.resultCallback = OnRewardedAdCompleted;
 		Advertisement.Show(God.unityAdZoneId, options);	
 	}
 
-	public void OnRewardedAdCompeted(ShowResult result)
+	public void OnRewardedAdCompleted(ShowResult result)
 	{
 		bool isReward = false;
 
