@@ -4,7 +4,6 @@ using UnityEngine.SocialPlatforms;
 public class GameCenter : MonoBehaviour 
 {
 	string leaderboardID = "walkalone_highscore";
-	static System.Action<bool> av = null;
 
 	public void Init () 
 	{
