@@ -284,7 +284,7 @@ public class Alien : DynamicObject
 
         // Vector2.Angle is unsigned, so it is negated when the player is to the right to turn it
         // into a signed rotation about Vector3.back.
-        float angle = Vector2.Angle(Vector2.down, (Vector2)(God.p1.transform.position - transform.position));
+        float angle = Vector2.Angle(Vector2.down, God.p1.transform.position - transform.position);
         if (transform.position.x < God.p1.transform.position.x)
         {
             angle = angle * -1;

@@ -45,7 +45,7 @@ public class Alien2 : Alien
         else if (Vector2.Distance(transform.position, God.p1.transform.position) < alertRange)
         {
             LeanTween.cancel(gameObject);
-            float angle = Vector2.Angle(Vector2.down, (Vector2)(God.p1.transform.position - transform.position));
+            float angle = Vector2.Angle(Vector2.down, God.p1.transform.position - transform.position);
             if (transform.position.x < God.p1.transform.position.x)
             {
                 angle = angle * -1;

@@ -82,7 +82,7 @@ public class Alien3 : Alien
             LeanTween.cancel(gameObject);
             if (Vector2.Distance(transform.position, God.p1.transform.position) > 1)
             {
-                float angle = Vector2.Angle(Vector2.down, (Vector2)(God.p1.transform.position - transform.position));
+                float angle = Vector2.Angle(Vector2.down, God.p1.transform.position - transform.position);
                 if (transform.position.x < God.p1.transform.position.x)
                 {
                     angle = angle * -1;
@@ -92,7 +92,7 @@ public class Alien3 : Alien
             }
             else if (Vector2.Distance(transform.position, God.p1.transform.position) > 0.45f)
             {
-                float angle = Vector2.Angle(Vector2.down, (Vector2)(God.p1.transform.position - transform.position));
+                float angle = Vector2.Angle(Vector2.down, God.p1.transform.position - transform.position);
                 if (transform.position.x < God.p1.transform.position.x)
                 {
                     angle = angle * -1;

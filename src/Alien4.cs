@@ -55,7 +55,7 @@ public class Alien4 : Alien
 
         // The aim is taken once, so the fired beam uses this direction even if the player has
         // moved during the aiming pause.
-        float angle = Vector2.Angle(Vector2.down, (Vector2)(God.p1.transform.position - transform.position));
+        float angle = Vector2.Angle(Vector2.down, God.p1.transform.position - transform.position);
         if (transform.position.x < God.p1.transform.position.x)
         {
             angle = angle * -1;

@@ -147,7 +147,7 @@ public class Player : MonoBehaviour {
 				Vector3 newPos = new Vector3 (God.p1.transform.localPosition.x, God.p1.transform.localPosition.y, God.p1.transform.localPosition.z);
 				// The step of 0.4 units is rotated by the player's z angle, so it always points
 				// along the player's facing.
-				newPos += Quaternion.AngleAxis (-God.p1.transform.rotation.eulerAngles.z, Vector3.back) * (Vector3)new Vector2 (0.0f, 0.4f);
+				newPos += Quaternion.AngleAxis (-God.p1.transform.rotation.eulerAngles.z, Vector3.back) * new Vector2 (0.0f, 0.4f);
 				LeanTween.moveLocal (God.p1.gameObject, newPos, moveTime);
 
 				// Dips the weapons 0.1 down, then the tween brings them back to 0 over the step,
