@@ -85,7 +85,7 @@ public class Alien6 : Alien {
 
 				float angle = Random.Range(0, 360);
 				transform.localRotation = Quaternion.AngleAxis(angle, Vector3.back);
-				Vector3 goalPos = new Vector3(transform.localPosition.x, transform.localPosition.y, transform.localPosition.z);
+				Vector3 goalPos = transform.localPosition;
 				goalPos += Quaternion.AngleAxis(angle, Vector3.back) * new Vector2(0, -0.5f);
 
 				LeanTween.rotateZ(gameObject, Quaternion.AngleAxis(angle, Vector3.back).eulerAngles.z, 0.5f);

@@ -7,7 +7,7 @@ public class AlienBullet : DynamicObject {
 	public void Fire() {
 		float angle = Vector2.Angle(Vector2.down, God.p1.transform.position - transform.position);
 		if(transform.position.x < God.p1.transform.position.x) angle *= -1;
-		Vector3 goalPos = new Vector3(transform.position.x, transform.position.y, transform.position.z);
+		Vector3 goalPos = transform.position;
 		// Travels 6 units over 8 seconds, then removes itself if nothing was hit.
 		goalPos += Quaternion.AngleAxis(angle, Vector3.back) * new Vector2(0, -6f);
 

@@ -26,7 +26,7 @@ public class AlienSmoke : DynamicObject {
 		LeanTween.value(gameObject, OGUtil.HexToColor("3DFF00FF"), OGUtil.HexToColor("3DFF0000"), time-2f*colorChangeTime).setDelay(2f*colorChangeTime).setOnUpdate((Color val) => {
 			sp.color = val;
 		}).setOnComplete(DestroySelf);
-		Vector3 goalPos = new Vector3(transform.position.x, transform.position.y, transform.position.z);
+		Vector3 goalPos = transform.position;
 		goalPos += Quaternion.AngleAxis(angle, Vector3.back) * new Vector2(0, -2f);
 		LeanTween.move(gameObject, goalPos, time);
 	}

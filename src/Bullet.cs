@@ -16,7 +16,7 @@ public class Bullet : DynamicObject {
 	public void Fire(bool isBurst = false, bool isDiverse = false) {
 		transform.position += new Vector3(isDiverse ? Random.Range(-0.1f, 0.1f) : 0, 0, 0);
 		transform.rotation = Quaternion.AngleAxis(-(God.p1.transform.rotation.eulerAngles.z), Vector3.back);
-		Vector3 goalPos = new Vector3(transform.position.x, transform.position.y, transform.position.z);
+		Vector3 goalPos = transform.position;
 		// Burst spreads the heading by up to 8 degrees; diverse shifts the start by up to 0.1
 		// units on x.
 		goalPos += Quaternion.AngleAxis(-(God.p1.transform.rotation.eulerAngles.z)+(isBurst ? Random.Range(-8f, 8f) : 0), Vector3.back) * new Vector2(0, 6f);

@@ -34,7 +34,7 @@ public class Flame : DynamicObject {
 			sp.color = val;
 		});
 		transform.rotation = Quaternion.AngleAxis(-(God.p1.transform.rotation.eulerAngles.z), Vector3.back);
-		Vector3 goalPos = new Vector3(transform.position.x, transform.position.y, transform.position.z);
+		Vector3 goalPos = transform.position;
 		goalPos += Quaternion.AngleAxis(-(God.p1.transform.rotation.eulerAngles.z)+(Random.Range(-angle, angle)), Vector3.back) * new Vector2(0, 6f);
 		LeanTween.move(gameObject, goalPos, time).setOnComplete(DestroySelf);
 	}

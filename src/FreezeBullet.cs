@@ -34,7 +34,7 @@ public class FreezeBullet : DynamicObject
 		transform.position += new Vector3(isDiverse ? Random.Range(-0.1f, 0.1f) : 0, 0, 0);
 		transform.rotation = Quaternion.AngleAxis(-God.p1.transform.rotation.eulerAngles.z, Vector3.back);	
 		
-		Vector3 target = new Vector3(transform.position.x, transform.position.y, transform.position.z);
+		Vector3 target = transform.position;
 		// Travels 6 units along the player's facing; a burst adds up to 8 degrees of spread either
 		// way.
 		target += Quaternion.AngleAxis(-God.p1.transform.rotation.eulerAngles.z + (isBurst ? Random.Range(-8f, 8f) : 0), Vector3.back) 

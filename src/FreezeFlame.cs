@@ -39,7 +39,7 @@ public class FreezeFlame : DynamicObject
 
 		transform.rotation = Quaternion.AngleAxis(-God.p1.transform.rotation.eulerAngles.z, Vector3.back);	
 		
-		Vector3 target = new Vector3(transform.position.x, transform.position.y, transform.position.z);
+		Vector3 target = transform.position;
 		// angle sets the spread: each flame leaves at a random offset within plus or minus angle
 		// degrees of the player's facing.
 		target += Quaternion.AngleAxis(-God.p1.transform.rotation.eulerAngles.z 

@@ -144,7 +144,7 @@ public class Player : MonoBehaviour {
 				// sfxWalks array makes this a division by zero.
 				God.audioMgr.PlaySfx (God.gm.sfxWalks [UnityEngine.Random.Range (0, 10000) % God.gm.sfxWalks.Length], "pitch", 1.0f, "volume", 1.0f);
 
-				Vector3 newPos = new Vector3 (God.p1.transform.localPosition.x, God.p1.transform.localPosition.y, God.p1.transform.localPosition.z);
+				Vector3 newPos = God.p1.transform.localPosition;
 				// The step of 0.4 units is rotated by the player's z angle, so it always points
 				// along the player's facing.
 				newPos += Quaternion.AngleAxis (-God.p1.transform.rotation.eulerAngles.z, Vector3.back) * new Vector2 (0.0f, 0.4f);

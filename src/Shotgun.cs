@@ -67,7 +67,7 @@ public class Shotgun : Weapon
                 else
                 {
                     Bullet b = Instantiate(God.pp.bullet).GetComponent<Bullet>();
-                    b.transform.position = new Vector3(firePoint.transform.position.x, firePoint.transform.position.y, firePoint.transform.position.z);
+                    b.transform.position = firePoint.transform.position;
                     b.Fire(true, false);
                 }
             }
