@@ -26,7 +26,7 @@ public class Alien2 : Alien
             AlienBullet bullet = Instantiate(God.pp.alienBullet).GetComponent<AlienBullet>();
             bullet.transform.position = firePoint.transform.position;
             bullet.Fire();
-            yield return new WaitForSeconds(10000f / 1000f);
+            yield return new WaitForSeconds(10f);
         }
     }
 
@@ -70,7 +70,7 @@ public class Alien2 : Alien
             {
                 LeanTween.cancel(gameObject);
                 float angle = Random.Range(0, 360);
-                Vector3 target = new Vector3(transform.localPosition.x, transform.localPosition.y, transform.localPosition.z);
+                Vector3 target = transform.localPosition;
                 target += Quaternion.AngleAxis(angle, Vector3.back) * (new Vector2(0, -0.5f));
                 LeanTween.rotateZ(gameObject, Quaternion.AngleAxis(angle, Vector3.back).eulerAngles.z, 0.5f);
                 LeanTween.moveLocal(gameObject, target, 2f/spd);

@@ -36,7 +36,7 @@ public class Alien3 : Alien
         // Black/white flashing as a warning during the one-second delay.
         LeanTween.value(gameObject, OGUtil.HexToColor("000000FF"), OGUtil.HexToColor("FFFFFFFF"), 0.1f)
             .setOnUpdate((Color val) => { sp.color = val; }).setLoopPingPong(10);
-        yield return new WaitForSeconds(1000f / 1000f);
+        yield return new WaitForSeconds(1f);
         for (int i = 0; i < Random.Range(3, 6); i++)
         {
             AcidExplode explode = Instantiate(God.pp.acidExplode).GetComponent<AcidExplode>();
@@ -110,7 +110,7 @@ public class Alien3 : Alien
             {
                 LeanTween.cancel(gameObject);
                 float angle = Random.Range(0, 360);
-                Vector3 target = new Vector3(transform.localPosition.x, transform.localPosition.y, transform.localPosition.z);
+                Vector3 target = transform.localPosition;
                 target += Quaternion.AngleAxis(angle, Vector3.back) * (new Vector2(0, -0.5f));
                 LeanTween.rotateZ(gameObject, Quaternion.AngleAxis(angle, Vector3.back).eulerAngles.z, 0.5f);
                 LeanTween.moveLocal(gameObject, target, 2f/spd);
