@@ -165,7 +165,7 @@ public class GameManager : MonoBehaviour
 
 	public void AddScore(int val)
 	{
-		// val is a kill count; with PTS_PER_KILL of 10, two kills add 20.
+		// val is the alien's score; with PTS_PER_KILL of 5, an alien worth 2 adds 10.
 		int score = val * God.PTS_PER_KILL;
 		curScore += score;
 		GetComponentInChildren<GameScene>().ShowInfo("PTS + " + score, 1f);
